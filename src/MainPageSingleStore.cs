@@ -8,6 +8,9 @@ using ZXing.Mobile;
 using ZXing;
 using Newtonsoft.Json;
 using Xamarin.Essentials;
+using Application = Xamarin.Forms.Application;
+using Page = Xamarin.Forms.PlatformConfiguration.iOSSpecific.Page;
+using ScrollView = Xamarin.Forms.ScrollView;
 
 namespace ShopApp
 {
