@@ -106,7 +106,7 @@ namespace ShopApp
             Content = pageGrid;
         }
         private async void addMenuBar(Franchise f, Store store) {
-            int menuBarChildColumns = 2;
+            int menuBarChildColumns = 3;
             if(store.filterEnabled) {
                 menuBarChildColumns++;
             }
@@ -180,6 +180,7 @@ namespace ShopApp
             }
             menuBarGrid.Children.Add(shoppingCartButton, c, 0);
             c++;
+            menuBarGrid.Children.Add(settingsButton, c, 0);
 
             pageGrid.Children.Add(wv, 0, 0);
             pageGrid.Children.Add(menuBarGrid, 0, 1);
@@ -212,6 +213,10 @@ namespace ShopApp
                 Source = ImageSource.FromResource("Logo.png")
             };
             overlay.Children.Add(logoImage);
+            scrollableOverlay = new ScrollView {
+                Content = overlay
+            };
+            pageGrid.Children.Add(scrollableOverlay, 0, 1, 0, 2);
 
             if(store.isInHouseOrderActive && store.isOnlineShopActive) {
                 addInHouseOrderButtons();
@@ -231,10 +236,6 @@ namespace ShopApp
                 await DisplayAlert("Hinweis", store.helpText, "Ok");
                 await startQRScanner(true);
             }
-            scrollableOverlay = new ScrollView {
-                Content = overlay
-            };
-            pageGrid.Children.Add(scrollableOverlay, 0, 1, 0, 2);
         }
         private void addInHouseOrderButtons() {
             Label questionLabel = new Label {
