@@ -1,0 +1,43 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net.Sockets;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace ShopApp.Tests
+{
+    // Serves stubs/server on 127.0.0.1:8765 for the tests, unless it is already running.
+    public class Server : IDisposable {
+        public const string Url = "http://127.0.0.1:8765/";
+        Process python;
+
+        public Server() {
+            try {
+                new TcpClient("127.0.0.1", 8765).Dispose();
+                return;
+            }
+            catch(SocketException) {
+            }
+            string root = AppContext.BaseDirectory;
+            while(!Directory.Exists(Path.Combine(root, "stubs", "server"))) {
+                root = Path.GetDirectoryName(root.TrimEnd('/'));
+            }
+            python = Process.Start("bash", "-c \"exec python3 -m http.server 8765 --bind 127.0.0.1 --directory '" + Path.Combine(root, "stubs", "server") + "' 2>/dev/null\"");
+            for(int i = 0; i < 100; i++) {
+                try {
+                    new TcpClient("127.0.0.1", 8765).Dispose();
+                    return;
+                }
+                catch(SocketException) {
+                    System.Threading.Thread.Sleep(100);
+                }
+            }
+        }
+
+        public void Dispose() {
+            python?.Kill();
+        }
+    }
+}
