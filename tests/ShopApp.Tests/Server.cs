@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Net.Sockets;
+using System.Threading;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -14,25 +15,26 @@ namespace ShopApp.Tests
         Process python;
 
         public Server() {
-            try {
-                new TcpClient("127.0.0.1", 8765).Dispose();
+            if(Listening()) {
                 return;
-            }
-            catch(SocketException) {
             }
             string root = AppContext.BaseDirectory;
             while(!Directory.Exists(Path.Combine(root, "stubs", "server"))) {
                 root = Path.GetDirectoryName(root.TrimEnd('/'));
             }
             python = Process.Start("bash", "-c \"exec python3 -m http.server 8765 --bind 127.0.0.1 --directory '" + Path.Combine(root, "stubs", "server") + "' 2>/dev/null\"");
-            for(int i = 0; i < 100; i++) {
-                try {
-                    new TcpClient("127.0.0.1", 8765).Dispose();
-                    return;
-                }
-                catch(SocketException) {
-                    System.Threading.Thread.Sleep(100);
-                }
+            for(int i = 0; i < 100 && !Listening(); i++) {
+                Thread.Sleep(100);
+            }
+        }
+
+        static bool Listening() {
+            try {
+                new TcpClient("127.0.0.1", 8765).Dispose();
+                return true;
+            }
+            catch(SocketException) {
+                return false;
             }
         }
 
