@@ -225,11 +225,13 @@ namespace ShopApp
                 if(store.ordertypes != null && store.ordertypes.Count > 1 && store.orderTypeOverlayEnabled) {
                     addOrderTypeButtons();
                 }
-                else if(store.ordertypes != null) {
-                    this.wv.Eval("window.location.href=\"" + store.url + "?orderType=" + store.ordertypes.First().id + "\"");
+                else if(store.ordertypes != null && store.ordertypes.Count > 0) {
+                    this.wv.Source = store.url + "?orderType=" + store.ordertypes.First().id;
+                    pageGrid.Children.Remove(scrollableOverlay);
                 }
                 else {
-                    this.wv.Eval("window.location.href=\"" + store.url + "\"");
+                    this.wv.Source = store.url;
+                    pageGrid.Children.Remove(scrollableOverlay);
                 }
             }
             else if(store.isInHouseOrderActive) {
@@ -270,7 +272,7 @@ namespace ShopApp
                 if(store.ordertypes != null && store.ordertypes.Count > 1 && store.orderTypeOverlayEnabled) {
                     addOrderTypeButtons();
                 }
-                else if(store.ordertypes != null) {
+                else if(store.ordertypes != null && store.ordertypes.Count > 0) {
                     this.wv.Eval("window.location.href=\"" + store.url + "?orderType=" + store.ordertypes.First().id + "\"");
                     pageGrid.Children.Remove(scrollableOverlay);
                 }
@@ -394,8 +396,8 @@ namespace ShopApp
                 }
 
             }
-            catch {
-
+            catch(Exception ex) {
+                await DisplayAlert("Fehler", ex.Message, "Ok");
             }
         }
 

@@ -109,6 +109,14 @@ namespace ShopApp.Tests
             Phone.Do("tap Liefern lassen");
             Expect("script: window.location.href=\"" + Server.Url + "beispielhausen/?orderType=21\"\n== MainPageSingleStore\nweb view: " + Server.Url + "beispielhausen/?app=true\n");
             Assert.DoesNotContain("button", Shown());
+
+            foreach(var (city, page) in new[] { ("Kleinstadt", "kleinstadt/?orderType=41"), ("Leerdorf", "leerdorf/") }) {
+                Start("franchise.json");
+                Expect("store 5");
+                Phone.Do("choose " + city);
+                Expect("== MainPageSingleStore\nweb view: " + Server.Url + page + "\n");
+                Assert.DoesNotContain("image", Shown());
+            }
         }
 
         [Fact]
@@ -120,6 +128,13 @@ namespace ShopApp.Tests
             Phone.Do("tap Online bestellen");
             Expect("script: window.location.href=\"" + Musterstadt + "?orderType=11\"\n");
             Assert.DoesNotContain("Wo bist du?", Shown());
+
+            Start("franchise.json");
+            Expect("store 5");
+            Phone.Do("choose Leerhausen");
+            Expect("button 2: Online bestellen\n");
+            Phone.Do("tap Online bestellen");
+            Expect("script: window.location.href=\"" + Server.Url + "leerhausen/\"\n");
         }
 
         [Fact]
