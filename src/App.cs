@@ -74,7 +74,6 @@ namespace ShopApp
                 {
                     var store = new Store(f.stores[0].city, f.stores[0].url);
                     await store.ParseJsonFiles();
-                    await store.ParseJsonFiles();
                     // Index 0 matches the only entry used to build the store above.
                     mpss = new MainPageSingleStore(f, 0, store);
                     MainPage = mpss;
@@ -155,8 +154,7 @@ namespace ShopApp
         public static async Task<Franchise> LoadFranchise()
         {
             string json = await DownloadHandler.DownloadJsonFile(Settings.FranchiseJsonUrl);
-            Franchise f = JsonConvert.DeserializeObject<Franchise>(json);
-            return f;
+            return JsonConvert.DeserializeObject<Franchise>(json);
         }
     }
 
@@ -178,7 +176,6 @@ namespace ShopApp
                         {
                             using (var content = response.Content)
                             {
-                                _ = response.Content;
                                 return await content.ReadAsStringAsync();
                             }
                         }

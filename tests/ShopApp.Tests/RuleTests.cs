@@ -6,9 +6,8 @@ namespace ShopApp.Tests
 {
     public class RuleTests : IClassFixture<Server> {
         [Fact]
-        public async Task ParseJsonFilesTwiceGivesTheSameStoreAndMissingFilesLeaveTheirPartNull() {
+        public async Task ParseJsonFilesFillsTheStoreAndMissingFilesLeaveTheirPartNull() {
             var store = new Store("Musterstadt", Server.Url + "musterstadt/");
-            await store.ParseJsonFiles();
             await store.ParseJsonFiles();
             Assert.Equal(("1", true, 1, 2), (store.storeId, store.qrCodeButtonEnabled, store.ordertypes.Count, store.tables.Count));
             Assert.Equal("Tisch 2", store.tables[1].name);
