@@ -6,11 +6,10 @@ namespace ShopApp
 {
     public class MainPageMultiStore : MasterDetailPage {
         StoreSelectionPage ssp;
-        MainPageSingleStore mpss;
         WebViewPage wvp;
         public MainPageMultiStore(Franchise f) {
             int padding = 0;
-            if(Device.RuntimePlatform == "iOS") {
+            if(Device.RuntimePlatform == Device.iOS) {
                 padding = 40;
             }
             else {

@@ -61,7 +61,7 @@ namespace ShopApp
                 if(e.Url.StartsWith("http") && !e.Url.Contains(f.stores[storeIndex].url) && !e.Url.Contains("soltetix.de") && !e.Url.Contains("avoidLoading=true") && !e.Url.Contains("paypal") && !e.Url.Contains("recaptcha") && !e.Url.Contains("stripe.com")) {
                     try {
                         Launcher.OpenAsync(new Uri(e.Url));
-                    }catch(Exception ex) {
+                    }catch {
 
                     }
                     
@@ -122,16 +122,16 @@ namespace ShopApp
                 VerticalOptions = LayoutOptions.Center
             };
             for (int i = 0; i < menuBarChildColumns; i++) {
-                menuBarGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1.0 / (double)menuBarChildColumns, GridUnitType.Star) });
+                menuBarGrid.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1.0 / menuBarChildColumns, GridUnitType.Star) });
             }
 
-            Color s = Settings.GetTextColorFromBackground(Settings.barBackgroundColor);
+            Color textColor = Settings.GetTextColorFromBackground(Settings.barBackgroundColor);
             
             Button menuButton = new Button {
                 FontFamily = fontFamilyMenuIcon,
                 Text = store.menuIconContent,
                 FontSize = 25,
-                TextColor = s,
+                TextColor = textColor,
                 BackgroundColor = Settings.barBackgroundColor
             };
             menuButton.Clicked += MenuButton_Clicked;
@@ -139,7 +139,7 @@ namespace ShopApp
                 FontFamily = fontFamilyFilterIcon,
                 Text = store.filterIconContent,
                 FontSize = 25,
-                TextColor = s,
+                TextColor = textColor,
                 BackgroundColor = Settings.barBackgroundColor
             };
             filterButton.Clicked += FilterButton_Clicked;
@@ -147,7 +147,7 @@ namespace ShopApp
                 FontFamily = fontFamilyQRCodeIcon,
                 Text = store.qrIconContent,
                 FontSize = 25,
-                TextColor = s,
+                TextColor = textColor,
                 BackgroundColor = Settings.barBackgroundColor
             };
             qrCodeButton.Clicked += QrCodeButton_Clicked;
@@ -155,7 +155,7 @@ namespace ShopApp
                 FontFamily = fontFamilyCartIcon,
                 Text = store.cartIconContent,
                 FontSize = 25,
-                TextColor = s,
+                TextColor = textColor,
                 BackgroundColor = Settings.barBackgroundColor
             };
             shoppingCartButton.Clicked += ShoppingcartButton_Clicked;
@@ -163,7 +163,7 @@ namespace ShopApp
                 FontFamily = fontFamilySettingsIcon,
                 Text = "\uf1de",
                 FontSize = 25,
-                TextColor = s,
+                TextColor = textColor,
                 BackgroundColor = Settings.barBackgroundColor
             };
             settingsButton.Clicked += SettingsButton_Clicked;
