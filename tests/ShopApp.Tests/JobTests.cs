@@ -9,8 +9,8 @@ using Xunit;
 
 namespace ShopApp.Tests
 {
-    // One test a job of ../shared/JOBS.md, driven through the phone stand-in as a user would,
-    // asserting on what the phone shows.
+    // One test for each thing the app does for its user, driven through the phone stand-in as a
+    // user would, asserting on what the phone shows.
     public class JobTests : IClassFixture<Server>, IDisposable {
         static readonly StringWriter screen = new StringWriter();
         const string Musterstadt = Server.Url + "musterstadt/";
