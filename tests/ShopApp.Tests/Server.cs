@@ -40,6 +40,9 @@ namespace ShopApp.Tests
 
         public void Dispose() {
             python?.Kill();
+            // The port takes connections until the server has gone; the next test class must not
+            // find it still there and then lose it.
+            python?.WaitForExit();
         }
     }
 }
